@@ -256,7 +256,7 @@ namespace JALVIVIK.ObjectPlanter
             {
                 if (arc2.m_arcLen < c_interpolationEpsilon)
                 {
-                    res = arc1.m_center + arc1.m_axis2;
+                    res = arc2.m_center + arc2.m_axis1;
                 }
                 else
                 {

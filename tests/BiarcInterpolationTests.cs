@@ -57,5 +57,16 @@ namespace JALVIVIK.ObjectPlanter.Tests
             Assert.Equal(7.5f * Mathf.PI, arc1.m_arcLen, 3);
             Near(new Vector3(-5, 0, 5), At(arc1, arc2, 1.0f / 6.0f));
         }
+
+        [Fact]
+        public void EmptySecondArcEndsAtP2()
+        {
+            BiarcInterpolation.Arc arc1, arc2;
+            BiarcInterpolation.ComputeArcs(out arc1, out arc2, Vector3.zero, Vector3.right, new Vector3(10, 0, 0), Vector3.left);
+
+            Assert.Equal(10.0f, arc1.m_arcLen, 3);
+            Assert.Equal(0.0f, arc2.m_arcLen, 3);
+            Near(new Vector3(10, 0, 0), At(arc1, arc2, 1.0f));
+        }
     }
 }
