@@ -216,7 +216,7 @@ namespace JALVIVIK.ObjectPlanter
                 Vector3 refPoint = p1 + t1.right;
                 arc1.m_left = ((refPoint.x - p1.x) * (arc1.m_center.z - p1.z) - (refPoint.z - p1.z) * (arc1.m_center.x - p1.x) < 0) && arc1.m_radius != 0;
                 refPoint = p2 - t2.right;
-                arc2.m_left = ((refPoint.x - p2.x) * (arc2.m_center.z - p2.z) - (refPoint.z - p2.z) * (arc2.m_center.x - p2.x) > 0) && arc1.m_radius != 0;
+                arc2.m_left = ((refPoint.x - p2.x) * (arc2.m_center.z - p2.z) - (refPoint.z - p2.z) * (arc2.m_center.x - p2.x) > 0) && arc2.m_radius != 0;
 
                 biarcChain.Add(new BiarcInterpolation.Arc[] { arc1, arc2 });
             }

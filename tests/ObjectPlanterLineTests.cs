@@ -93,6 +93,18 @@ namespace JALVIVIK.ObjectPlanter.Tests
         }
 
         [Fact]
+        public void SecondArcSideTestsItsOwnRadius()
+        {
+            ObjectPlanterLine line = MakeLine((0, 0, 0), (30, -10, 90));
+
+            line.CreateBiarchChain();
+            Assert.Equal(0.0f, line.biarcChain[0][0].m_radius);
+            Assert.Equal(10.0f, line.biarcChain[0][1].m_radius, 3);
+            Assert.False(line.biarcChain[0][0].m_left);
+            Assert.True(line.biarcChain[0][1].m_left);
+        }
+
+        [Fact]
         public void SelectedLineIsDrawnBlueOnTheTerrain()
         {
             Terrain terrain = new GameObject("Terrain").AddComponent<Terrain>();
