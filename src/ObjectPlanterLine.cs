@@ -152,6 +152,7 @@ namespace JALVIVIK.ObjectPlanter
                 // Closes each segment exactly at its end point, then carries the leftover fraction
                 // into the next segment.
                 current = TerrainTools.GetGroundPosition(BiarcInterpolation.Interpolate(chain[0], chain[1], 1.0f)) + Vector3.up * 0.2f;
+                Gizmos.DrawLine(current, last);
                 last = current;
                 total -= 1.0f;
             }

@@ -125,5 +125,20 @@ namespace JALVIVIK.ObjectPlanter.Tests
             }
             Near(new Vector3(1040, 4.2f, 1050), Gizmos.lines[0].to);
         }
+
+        [Fact]
+        public void DrawingReachesTheLastMarkerOrTheFirstWhenClosed()
+        {
+            ObjectPlanterLine line = MakeLine((0, 0, 0), (25, 0, 0));
+
+            Gizmos.lines.Clear();
+            line.gameObject.SendMessage("OnDrawGizmosSelected");
+            Near(new Vector3(25, 0.2f, 0), Gizmos.lines[Gizmos.lines.Count - 1].from);
+
+            line.closed = true;
+            Gizmos.lines.Clear();
+            line.gameObject.SendMessage("OnDrawGizmosSelected");
+            Near(new Vector3(0, 0.2f, 0), Gizmos.lines[Gizmos.lines.Count - 1].from);
+        }
     }
 }
