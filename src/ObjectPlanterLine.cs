@@ -132,7 +132,7 @@ namespace JALVIVIK.ObjectPlanter
             {
                 // Dividing by the segment length turns the world spacing into a fraction of this
                 // segment, so spacing stays even across segments of different lengths. A
-                // zero-length segment gives an infinite step and only one sample.
+                // zero-length segment gives an infinite step, only one sample and no leftover.
                 float step = interval / (chain[0].m_arcLen + chain[1].m_arcLen);
 
                 while (total < 1.0f)
@@ -154,7 +154,7 @@ namespace JALVIVIK.ObjectPlanter
                 current = TerrainTools.GetGroundPosition(BiarcInterpolation.Interpolate(chain[0], chain[1], 1.0f)) + Vector3.up * 0.2f;
                 Gizmos.DrawLine(current, last);
                 last = current;
-                total -= 1.0f;
+                total = float.IsInfinity(total) ? 0.0f : total - 1.0f;
             }
         }
 
