@@ -192,31 +192,31 @@ namespace JALVIVIK.ObjectPlanter
             {
                 int j = i + 1;
                 if (j == markers.childCount) j = 0;
-                Transform t1 = markers.GetChild(i);
+                Transform marker1 = markers.GetChild(i);
                 // Positions are flattened to y = 0, so the curve lies in the XZ plane; heights
                 // come later from the terrain.
-                Vector3 p1 = new Vector3(t1.position.x, 0, t1.position.z);
+                Vector3 p1 = new Vector3(marker1.position.x, 0, marker1.position.z);
                 // The tangent is the marker's right axis using yaw only, so pitch and roll of a
                 // marker have no effect.
-                Vector3 t = Quaternion.Euler(0, t1.rotation.eulerAngles.y, 0) * Vector3.right;
+                Vector3 t1 = Quaternion.Euler(0, marker1.rotation.eulerAngles.y, 0) * Vector3.right;
 
-                Transform t2 = markers.GetChild(j);
-                Vector3 p2 = new Vector3(t2.position.x, 0, t2.position.z);
-                Vector3 t3 = Quaternion.Euler(0, t2.rotation.eulerAngles.y, 0) * Vector3.right;
+                Transform marker2 = markers.GetChild(j);
+                Vector3 p2 = new Vector3(marker2.position.x, 0, marker2.position.z);
+                Vector3 t2 = Quaternion.Euler(0, marker2.rotation.eulerAngles.y, 0) * Vector3.right;
 
                 BiarcInterpolation.Arc arc1;
                 BiarcInterpolation.Arc arc2;
 
-                BiarcInterpolation.ComputeArcs(out arc1, out arc2, p1, t, p2, t3);
+                BiarcInterpolation.ComputeArcs(out arc1, out arc2, p1, t1, p2, t2);
 
                 new_length += arc1.m_arcLen + arc2.m_arcLen;
 
                 // m_left comes from the sign of the 2D cross product of the marker's right axis
                 // and the direction to the arc centre. For the second arc the axis is negated
                 // because that arc runs into p2.
-                Vector3 refPoint = p1 + t1.right;
+                Vector3 refPoint = p1 + marker1.right;
                 arc1.m_left = ((refPoint.x - p1.x) * (arc1.m_center.z - p1.z) - (refPoint.z - p1.z) * (arc1.m_center.x - p1.x) < 0) && arc1.m_radius != 0;
-                refPoint = p2 - t2.right;
+                refPoint = p2 - marker2.right;
                 arc2.m_left = ((refPoint.x - p2.x) * (arc2.m_center.z - p2.z) - (refPoint.z - p2.z) * (arc2.m_center.x - p2.x) > 0) && arc2.m_radius != 0;
 
                 biarcChain.Add(new BiarcInterpolation.Arc[] { arc1, arc2 });
