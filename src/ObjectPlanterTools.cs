@@ -54,15 +54,15 @@ namespace JALVIVIK.ObjectPlanter
         public static bool CheckTriangleFacing(Vector3 v0, Vector3 v1, Vector3 v2)
         {
             Vector3[] vertices = new Vector3[] { v0, v1, v2 };
-            float unsignedAreaX2 = 0f;
+            float signedAreaX2 = 0f;
             for (int i = 0; i < vertices.Length; ++i)
             {
                 int j = (i + 1) % vertices.Length;
                 // Shoelace-style sum on XZ. The CCW unit square (0,0),(1,0),(1,1),(0,1) gives -2,
                 // so true means clockwise or zero area.
-                unsignedAreaX2 += (vertices[j].x - vertices[i].x) * (vertices[j].z + vertices[i].z);
+                signedAreaX2 += (vertices[j].x - vertices[i].x) * (vertices[j].z + vertices[i].z);
             }
-            return unsignedAreaX2 >= 0;
+            return signedAreaX2 >= 0;
         }
 
         /// <summary>
@@ -71,15 +71,15 @@ namespace JALVIVIK.ObjectPlanter
         /// </summary>
         public static bool CheckPolygonFacing(ref System.Collections.Generic.List<Vector3> vertices)
         {
-            float unsignedAreaX2 = 0f;
+            float signedAreaX2 = 0f;
             for (int i = 0; i < vertices.Count; ++i)
             {
                 int j = (i + 1) % vertices.Count;
                 Vector2 v1 = new Vector2(vertices[i].x, vertices[i].z);
                 Vector2 v2 = new Vector2(vertices[j].x, vertices[j].z);
-                unsignedAreaX2 += (v2.x - v1.x) * (v2.y + v1.y);
+                signedAreaX2 += (v2.x - v1.x) * (v2.y + v1.y);
             }
-            return unsignedAreaX2 >= 0;
+            return signedAreaX2 >= 0;
         }
     }
 
