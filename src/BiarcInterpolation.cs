@@ -187,10 +187,9 @@ namespace JALVIVIK.ObjectPlanter
                 float perpLen = perpendicular2.magnitude;
                 float absArcRadius = Mathf.Abs(arcToCenterScalar * perpLen);
 
-                float pAngle2;
                 if (absArcRadius < c_interpolationEpsilon)
                 {
-                    pAngle2 = 0.0f;
+                    pAngle = 0.0f;
                 }
                 else
                 {
@@ -205,11 +204,10 @@ namespace JALVIVIK.ObjectPlanter
                     float dot_perpendicular2_pointToMid = Vector3.Dot(perpendicular2, pointToMid);
                     // Acos only gives 0..π, so the sign of perpendicular2·pointToMid sets the
                     // turning direction.
-                    pAngle2 = Mathf.Acos(Vector3.Dot(localPointNorm, localEndNorm)) * Mathf.Sign(dot_perpendicular2_pointToMid);
+                    pAngle = Mathf.Acos(Vector3.Dot(localPointNorm, localEndNorm)) * Mathf.Sign(dot_perpendicular2_pointToMid);
                 }
 
                 pRadius = absArcRadius;
-                pAngle = pAngle2;
             }
         }
 
