@@ -70,7 +70,7 @@ namespace JALVIVIK.ObjectPlanter
                 default_layer.sourceObject = null;
                 default_layer.density = 0;
                 default_layer.minScale = 1.0f;
-                default_layer.minScale = 1.0f;
+                default_layer.maxScale = 1.0f;
                 default_layer.offsetYmin = 0.0f;
                 default_layer.offsetYmax = 0.0f;
                 layers.Add(default_layer);
